@@ -61,6 +61,12 @@ public class FlyBow : MonoBehaviour {
 		}
 	}
 
+	private void OnTriggerEnter(Collider coll) {
+		if(coll.gameObject.tag == "EKing") {
+			StopFlyBow ();
+		}
+	}
+
 	void MoveFlyBow() {
 		GetComponent<Rigidbody>().isKinematic = false;
 		GetComponent<Rigidbody>().AddForce(new Vector3(0f, 0f, flyBowForce));

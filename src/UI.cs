@@ -186,6 +186,7 @@ public class UI : MonoBehaviour
 	
 	public void LockBtn(int lockBtnId)
 	{
+		lockBtn[lockBtnId].GetComponent<BtnAnim>().ShowAnim();
 	}
 	
 	void ResetCrownCount()

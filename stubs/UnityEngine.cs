@@ -91,8 +91,9 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			if (activeSelf != value)
+				Debug.Log(name + (value ? " shown" : " hidden"));
 			activeSelf = value;
-			Debug.Log(name + (value ? " shown" : " hidden"));
 		}
 
 		public Component AddComponent(Type type)
