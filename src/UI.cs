@@ -221,8 +221,8 @@ public class UI : MonoBehaviour
 			{
 			   pauseDia.SetActive(true);
 			}
-			// Ad is invoked before timeScale drops to 0, and Invoke runs on scaled time.
-			Invoke("ShowMyAd",0.1f);
+			// Ad shows at once: Invoke runs on scaled time, and timeScale drops to 0 below.
+			ShowMyAd();
 			Time.timeScale = 0;
 		}
 		else if(btnId == "play")

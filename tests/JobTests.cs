@@ -373,6 +373,14 @@ public class JobTests
 		ui.BtnClick("pause");
 		ui.BtnClick("play");
 		Assert.Equal(0, AudioListener.volume);
+		Application.platform = RuntimePlatform.Android;
+		TextWriter console = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		ui.BtnClick("pause");
+		PlayerLoop.Run(1);
+		Console.SetOut(console);
+		Assert.Contains("ShowInterstitial", output.ToString());
 	}
 
 	[Fact]
