@@ -17,7 +17,7 @@ public class Tank : MonoBehaviour
 		Destroy(gameObject,10);
 		// Instantiate and destroy appear fx...
 		GameObject ap;
-		ap = Instantiate(appearFx,transform.position,transform.rotation) as GameObject;
+		ap = Instantiate(appearFx,transform.position,transform.rotation);
 		Destroy(ap,1);
 		// Rotate turnet ...
 		iTween.RotateTo(turnet,iTween.Hash("delay",1f,"y",yRot,"looptype",iTween.LoopType.pingPong,"easetype",iTween.EaseType.easeInOutCubic,"time",Time.fixedDeltaTime * rotateSpeed));
@@ -31,12 +31,12 @@ public class Tank : MonoBehaviour
 	{
 		//Shoot...
 		GameObject bul;
-		bul = Instantiate(bullet,shootPoint.position,turnet.transform.rotation) as GameObject;
+		bul = Instantiate(bullet,shootPoint.position,turnet.transform.rotation);
 		bul.GetComponent<Rigidbody>().AddForce(turnet.transform.forward * 500);
 		
 		// Instantiate and destroy muzzle fx...
 		GameObject m;
-		m = Instantiate(mazzle,shootPoint.position,shootPoint.rotation) as GameObject;
+		m = Instantiate(mazzle,shootPoint.position,shootPoint.rotation);
 		Destroy(m,0.05f);
 	}
 }

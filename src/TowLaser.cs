@@ -27,10 +27,10 @@ public class TowLaser : MonoBehaviour
 			{
 				// Instantiate and destroy appear fx...
 				GameObject m;
-				m = Instantiate(appearFx,shootPoint[i].position,shootPoint[i].rotation) as GameObject;
+				m = Instantiate(appearFx,shootPoint[i].position,shootPoint[i].rotation);
 				Destroy(m,1);
 				GameObject bul;
-				bul = Instantiate(bullet,shootPoint[i].position,turnet.transform.rotation) as GameObject;
+				bul = Instantiate(bullet,shootPoint[i].position,turnet.transform.rotation);
 				bul.GetComponent<Rigidbody>().AddForce(turnet.transform.forward * 500);
 				// Bullets live 1 second whether or not they hit.
 				Destroy(bul,1);
@@ -42,10 +42,10 @@ public class TowLaser : MonoBehaviour
 			{
 				// Instantiate and destroy appear fx...
 				GameObject m;
-				m = Instantiate(appearFx,shootPoint[i].position,shootPoint[i].rotation) as GameObject;
+				m = Instantiate(appearFx,shootPoint[i].position,shootPoint[i].rotation);
 				Destroy(m,1);
 				GameObject bul;
-				bul = Instantiate(bullet,shootPoint[i].position,turnet.transform.rotation) as GameObject;
+				bul = Instantiate(bullet,shootPoint[i].position,turnet.transform.rotation);
 				bul.GetComponent<Rigidbody>().AddForce(turnet.transform.forward * 500);
 				Destroy(bul,1);
 			}

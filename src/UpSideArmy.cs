@@ -20,7 +20,7 @@ public class UpSideArmy : MonoBehaviour
 	public void DestroyEnemy(Transform enemyObj)
 	{
 	  // Objects to be destroyed effects...
-	  Destroy(Instantiate(deathFx,enemyObj.position,enemyObj.rotation) as GameObject,3);
+	  Destroy(Instantiate(deathFx,enemyObj.position,enemyObj.rotation),3);
 	  Destroy(enemyObj.gameObject);
 	}
 	
