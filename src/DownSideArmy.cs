@@ -109,7 +109,7 @@ public class DownSideArmy : MonoBehaviour {
 			polePos = 2;
 		}
 
-		GameObject clonePole01 = Instantiate (pole, polePoints[polePos].position, polePoints[polePos].rotation);
+		Instantiate (pole, polePoints[polePos].position, polePoints[polePos].rotation);
 	}
 
 	void ThrowArrow(string attackArea) {
@@ -123,9 +123,9 @@ public class DownSideArmy : MonoBehaviour {
 			
 		// Three arrows side by side, 0.2 apart on x, so a lane at x = 1.0 gets arrows at 1.2, 1.0
 		// and 0.8.
-		GameObject clonearrow01 = Instantiate (arrow, arrowPoints [arrowPos].position + new Vector3(0.2f, 0f, 0f), arrowPoints [arrowPos].rotation);
-		GameObject clonearrow02 = Instantiate (arrow, arrowPoints [arrowPos].position, arrowPoints [arrowPos].rotation);
-		GameObject clonearrow03 = Instantiate (arrow, arrowPoints [arrowPos].position + new Vector3(-0.2f, 0f, 0f), arrowPoints [arrowPos].rotation);
+		Instantiate (arrow, arrowPoints [arrowPos].position + new Vector3(0.2f, 0f, 0f), arrowPoints [arrowPos].rotation);
+		Instantiate (arrow, arrowPoints [arrowPos].position, arrowPoints [arrowPos].rotation);
+		Instantiate (arrow, arrowPoints [arrowPos].position + new Vector3(-0.2f, 0f, 0f), arrowPoints [arrowPos].rotation);
 	}
 
 	/// <summary>
@@ -192,11 +192,11 @@ public class DownSideArmy : MonoBehaviour {
 	}
 
 	void LightAttackHuge() {
-		GameObject cloneLightAttackHugeMachine = Instantiate (LightAttackHugeMachine, LightAttackSmallMachinePoint.position, LightAttackSmallMachinePoint.rotation);
+		Instantiate (LightAttackHugeMachine, LightAttackSmallMachinePoint.position, LightAttackSmallMachinePoint.rotation);
 	}
 
 	void LightAttackSmall() {
-		GameObject cloneLightAttackSmallMachine = Instantiate (LightAttackSmallMachine, LightAttackSmallMachinePoint.position, LightAttackSmallMachinePoint.rotation);
+		Instantiate (LightAttackSmallMachine, LightAttackSmallMachinePoint.position, LightAttackSmallMachinePoint.rotation);
 	}
 
 	/// <summary>
@@ -205,7 +205,7 @@ public class DownSideArmy : MonoBehaviour {
 	/// </summary>
 	void ThrowAxe22() {
 		for (int x = 0; x < 3; x++) {
-			GameObject axe22Clone = Instantiate (axe22, draggerPoints [x].position, axe22.transform.rotation);
+			Instantiate (axe22, draggerPoints [x].position, axe22.transform.rotation);
 		}
 	}
 
@@ -215,36 +215,36 @@ public class DownSideArmy : MonoBehaviour {
 	/// </summary>
 	void GenerateSoldierArmy() {
 		for(int x = 0; x < 3; x++) {
-			GameObject armyClone = Instantiate(army[2], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
+			Instantiate(army[2], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 			GameObject fxClone = Instantiate (smallEnemyAppearFx, leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 			Destroy (fxClone, 1f);
 		}
 
 		for(int y = 0; y < 3; y++) {
-			GameObject armyClone2 = Instantiate(army[3], rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
+			Instantiate(army[3], rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
 			GameObject fxClone2 = Instantiate (smallEnemyAppearFx, rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
 			Destroy (fxClone2, 1f);
 		}
 	}
 
 	void ElectricShock() {
-		GameObject electricShockClone = Instantiate (electricShock, electricShockPoint.position, electricShockPoint.rotation);
+		Instantiate (electricShock, electricShockPoint.position, electricShockPoint.rotation);
 	}
 
 	void ThrowAxe19() {
 		for(int x = 0; x < 3; x++) {
-			GameObject axeClone = Instantiate (axe19, draggerPoints [x].position, axe19.transform.rotation);
+			Instantiate (axe19, draggerPoints [x].position, axe19.transform.rotation);
 		}
 	}
 
 	void ThrowDragger() {
 		for (int x = 0; x < 3; x++) {
-			GameObject draggerClone = Instantiate (dragger, draggerPoints [x].position, draggerPoints [x].rotation);
+			Instantiate (dragger, draggerPoints [x].position, draggerPoints [x].rotation);
 		}
 	}
 
 	void FlyingDrone() {
-		GameObject droneClone = Instantiate (drone, flyBowPoint.position, Quaternion.identity);
+		Instantiate (drone, flyBowPoint.position, Quaternion.identity);
 	}
 
 	/// <summary>
@@ -269,29 +269,29 @@ public class DownSideArmy : MonoBehaviour {
 
 	void GenerateJinArmy() {
 		for(int x = 0; x < 3; x++) {
-			GameObject armyClone = Instantiate(army[4], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
+			Instantiate(army[4], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 			GameObject fxClone = Instantiate (smallEnemyAppearFx, leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 			Destroy (fxClone, 1f);
 		}
 
 		for(int y = 0; y < 3; y++) {
-			GameObject armyClone2 = Instantiate(army[5], rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
+			Instantiate(army[5], rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
 			GameObject fxClone2 = Instantiate (smallEnemyAppearFx, rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
 			Destroy (fxClone2, 1f);
 		}
 	}
 
 	void TowerBeamAttack13() {
-		GameObject tabeam13Clone = Instantiate (towerBeamMachine13, towerBeamMachinePos13.position, towerBeamMachinePos13.rotation);
+		Instantiate (towerBeamMachine13, towerBeamMachinePos13.position, towerBeamMachinePos13.rotation);
 	}
 
 	void FlyingBow() {
-		GameObject flyBowClone = Instantiate (flyBow, flyBowPoint.position, flyBowPoint.rotation);
+		Instantiate (flyBow, flyBowPoint.position, flyBowPoint.rotation);
 	}
 
 	void TankAttack11() {
 		ShakeCamera ();
-		GameObject clonetank11 = Instantiate (tank11, tank11Pos.position, tank11Pos.rotation);
+		Instantiate (tank11, tank11Pos.position, tank11Pos.rotation);
 	}
 
 	/// <summary>
@@ -299,7 +299,7 @@ public class DownSideArmy : MonoBehaviour {
 	/// </summary>
 	void MaceAttack() {
 		for (int x = 0; x < mace.Length; x++) {
-			GameObject cloneMace = Instantiate (mace [x], macePoint [x].position, macePoint [x].rotation);
+			Instantiate (mace [x], macePoint [x].position, macePoint [x].rotation);
 			GameObject cloneFX = Instantiate (axeAppearFx, macePoint [x].position, macePoint [x].rotation);
 			Destroy (cloneFX, 1f);
 		}
@@ -310,25 +310,25 @@ public class DownSideArmy : MonoBehaviour {
 	/// </summary>
 	void AxeAttack() {
 		for (int x = 0; x < axe.Length; x++) {
-			GameObject cloneAxe = Instantiate (axe [x], axePoint [x].position, axePoint [x].rotation);
+			Instantiate (axe [x], axePoint [x].position, axePoint [x].rotation);
 			GameObject cloneFX = Instantiate (axeAppearFx, axePoint [x].position, axePoint [x].rotation);
 			Destroy (cloneFX, 1f);
 		}
 	}
 
 	void TowerBeamAttack() {
-		GameObject towerBeamClone = Instantiate (towerBeamMachine, towerBeamMachinePos.position, towerBeamMachinePos.rotation);
+		Instantiate (towerBeamMachine, towerBeamMachinePos.position, towerBeamMachinePos.rotation);
 	}
 
 	void ZombieAttack() {
 		for(int x = 0; x < 3; x++) {
-			GameObject armyClone = Instantiate(zombie[0], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
+			Instantiate(zombie[0], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 			GameObject fxClone = Instantiate (smallEnemyAppearFx, leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 			Destroy (fxClone, 1f);
 		}
 
 		for(int y = 0; y < 3; y++) {
-			GameObject armyClone2 = Instantiate(zombie[1], rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
+			Instantiate(zombie[1], rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
 			GameObject fxClone2 = Instantiate (smallEnemyAppearFx, rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
 			Destroy (fxClone2, 1f);
 		}
@@ -338,13 +338,13 @@ public class DownSideArmy : MonoBehaviour {
 	/// Both clones use bomb03; bombPoints needs at least two entries.
 	/// </summary>
 	void FireBomb() {
-		GameObject bombClone01 = Instantiate (bomb03, bombPoints[0].position, bombPoints[0].rotation);
-		GameObject rangeClone01 = Instantiate (bomb03, bombPoints[1].position, bombPoints[1].rotation);
+		Instantiate (bomb03, bombPoints[0].position, bombPoints[0].rotation);
+		Instantiate (bomb03, bombPoints[1].position, bombPoints[1].rotation);
 	}
 
 	void TankAttack02() {
 		ShakeCamera ();
-		GameObject tankClone = Instantiate (tank02, tankPos.position, tankPos.rotation);
+		Instantiate (tank02, tankPos.position, tankPos.rotation);
 	}
 
 	void ThrowKhanjar(string attackArea) {
@@ -366,13 +366,13 @@ public class DownSideArmy : MonoBehaviour {
 
 	void GenerateGirlArmy() {
 		for(int x = 0; x < 3; x++) {
-			GameObject armyClone = Instantiate(army[0], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
+			Instantiate(army[0], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 			GameObject fxClone = Instantiate (smallEnemyAppearFx, leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 			Destroy (fxClone, 1f);
 		}
 
 		for(int y = 0; y < 3; y++) {
-			GameObject armyClone2 = Instantiate(army[1], rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
+			Instantiate(army[1], rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
 			GameObject fxClone2 = Instantiate (smallEnemyAppearFx, rightGeneratePoint[y].position, rightGeneratePoint[y].rotation);
 			Destroy (fxClone2, 1f);
 		}
@@ -413,7 +413,7 @@ public class DownSideArmy : MonoBehaviour {
 			int randomArmy = Random.Range (0, 2);
 
 			for(int x = 0; x < leftGeneratePoint.Length; x++) {
-				GameObject armyClone = Instantiate(army[randomArmy], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
+				Instantiate(army[randomArmy], leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 				GameObject fxClone = Instantiate (smallEnemyAppearFx, leftGeneratePoint[x].position, leftGeneratePoint[x].rotation);
 				Destroy (fxClone, 1f);
 			}
@@ -421,7 +421,7 @@ public class DownSideArmy : MonoBehaviour {
 			int randomArmy = Random.Range (2, 4);
 
 			for(int x = 0; x < rightGeneratePoint.Length; x++) {
-				GameObject armyClone = Instantiate(army[randomArmy], rightGeneratePoint[x].position, rightGeneratePoint[x].rotation);
+				Instantiate(army[randomArmy], rightGeneratePoint[x].position, rightGeneratePoint[x].rotation);
 				GameObject fxClone = Instantiate (smallEnemyAppearFx, rightGeneratePoint[x].position, rightGeneratePoint[x].rotation);
 				Destroy (fxClone, 1f);
 			}
