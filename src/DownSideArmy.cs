@@ -262,9 +262,9 @@ public class DownSideArmy : MonoBehaviour {
 
 		GameObject cloneFX01 = Instantiate (smallEnemyAppearFx, khanjarPoints[khanjarPosition].position, khanjarPoints[khanjarPosition].rotation);
 		Destroy (cloneFX01, 1f);
-		GameObject cloneKhanjar08 = Instantiate (axe15, khanjarPoints[khanjarPosition].position, khanjarPoints[khanjarPosition].rotation);//Instantiate axe15
+		GameObject cloneAxe15 = Instantiate (axe15, khanjarPoints[khanjarPosition].position, khanjarPoints[khanjarPosition].rotation);//Instantiate axe15
 		// The axe15 prefab must carry a Rigidbody or GetComponent returns null here.
-		cloneKhanjar08.GetComponent<Rigidbody> ().AddForce (new Vector3(0f, 0f, 50f));
+		cloneAxe15.GetComponent<Rigidbody> ().AddForce (new Vector3(0f, 0f, 50f));
 	}
 
 	void GenerateJinArmy() {
