@@ -9,9 +9,9 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One short test a job of ../shared/jobs.md, through the scenes that the example builds, then the
-// rules that the jobs rest on.
-public class JobTests
+// One short test for each thing a player does, through the scenes that the example builds, then the
+// rules that these rest on.
+public class GameTests
 {
 	static UI Game()
 	{
